@@ -406,8 +406,8 @@ public class CarController : MonoBehaviour
 				GetCollider(1).brakeTorque = 0f; 
 				if(gameObject.tag!="backpart")
 				{
-					GetCollider(2).brakeTorque = 0f;
-					GetCollider(3).brakeTorque = 0f;  
+					GetCollider(2).brakeTorque = apply_gas?0f:deacclerationSpeed;
+					GetCollider(3).brakeTorque = apply_gas?0f:deacclerationSpeed;  
 					GetCollider(2).motorTorque =power;
 					GetCollider(3).motorTorque = power;
 				}
