@@ -66,4 +66,20 @@ public class PartsTests
 		Assert.Same (next.transform, GuiCamera.guiCameraTransform);
 		Assert.Equal (new byte[] { 78, 150, 0 }, new [] { ElementTransparency.colorHalfGuiTexture.a, ElementTransparency.colorHalfSprite.a, ElementTransparency.colorZeroAll.a });
 	}
+
+	[Fact]
+	public void A_car_on_its_tween_stops_when_a_tractor_part_hits_it ()
+	{
+		Play.Level ();
+		GameObject car = GameObject.Find ("car");
+		car.SendMessage ("OnCollisionEnter", new Collision { gameObject = GameObject.Find ("ground") });
+		Vector3 before = car.transform.position;
+		Play.Run ("wait 1");
+		Assert.NotEqual (before, car.transform.position);
+		Play.Run ("hit car");
+		Assert.False (car.GetComponent<TweenPosition> ().enabled);
+		before = car.transform.position;
+		Play.Run ("wait 1");
+		Assert.Equal (before, car.transform.position);
+	}
 }
