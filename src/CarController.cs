@@ -120,6 +120,7 @@ public class CarController : MonoBehaviour
 		carIdle_audio.clip =sound_carIdle; 
 		carIdle_audio.rolloffMode =AudioRolloffMode.Linear;
 		carIdle_audio.PlayDelayed(2f);
+		EngineStart=false;StartTheCar=true;
 		raceUp_audio.clip = sound_raceUp; 
 		// Pitch 0 keeps the race-up source silent until something raises it.
 		raceUp_audio.pitch=0;           
@@ -187,8 +188,8 @@ public class CarController : MonoBehaviour
 				
 					if (Input.GetMouseButton (0)) {
 					
-						// Mouse horn needs EngineStart false, touch horn needs StartTheCar true;
-						// the two paths are gated differently.
+						// The horn sounds once Start has started the car (EngineStart false on
+						// the mouse path, StartTheCar true on the touch path).
 						if(hit.collider.gameObject==hornButton&&!EngineStart)
 						{
 							audio.PlayOneShot(hornSound);

@@ -65,8 +65,8 @@ public class GamePlay : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		// Divides by 100 rather than maxHealth, so the bar is only full when maxHealth is 100.
-		healthBar.fillAmount=currentHealth/100;
+		// The bar shows the share of maxHealth left.
+		healthBar.fillAmount=currentHealth/maxHealth;
 		if(currentHealth<=0)
 		{
 			GameObject.Find("MainCamera").GetComponent<GameSetup>().isCrashed=true;

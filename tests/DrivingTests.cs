@@ -123,4 +123,15 @@ public class DrivingTests
 		Play.Run ("click isGameStarted false", "press gas");
 		Assert.Equal (0, Wheel (car, 2).motorTorque);
 	}
+
+	[Fact]
+	public void A_press_on_the_horn_sounds_it_by_mouse_and_by_touch ()
+	{
+		CarController car = Drive ();
+		Play.Run ("press hornButton");
+		Assert.Same (car.hornSound, car.audio.lastOneShot);
+		car = Drive (true);
+		Play.Run ("press hornButton");
+		Assert.Same (car.hornSound, car.audio.lastOneShot);
+	}
 }

@@ -84,17 +84,20 @@ public class SandRunTests
 	}
 
 	[Fact]
-	public void Hits_but_not_ground_cost_5_health_on_the_bar_and_none_left_crashes ()
+	public void Hits_but_not_ground_cost_5_health_on_the_bar_of_max_health_and_none_left_crashes ()
 	{
-		GameSetup setup = Play.Level ();
-		Play.Run ("click btn_Play", "hit ground");
-		GamePlay play = setup.transport.GetComponent<GamePlay> ();
-		Assert.Equal (100, play.currentHealth);
-		Play.Run ("hit car");
-		Assert.Equal (95, play.currentHealth);
-		Assert.Equal (0.95f, play.healthBar.fillAmount, 0.001f);
-		for (int i = 0; i < 19; i++) Play.Run ("hit car");
+		Play.Start ();
+		Application.LoadLevel (3);
+		GamePlay play = Object.FindObjectOfType<GamePlay> ();
+		play.maxHealth = 200;
 		Play.Frame ();
-		Assert.True (setup.isCrashed && setup.crashDialogue.activeSelf);
+		Play.Run ("click btn_Play", "hit ground");
+		Assert.Equal (200, play.currentHealth);
+		Play.Run ("hit car");
+		Assert.Equal (195, play.currentHealth);
+		Assert.Equal (0.975f, play.healthBar.fillAmount, 0.001f);
+		for (int i = 0; i < 39; i++) Play.Run ("hit car");
+		Play.Frame ();
+		Assert.True (Play.Setup ().isCrashed && Play.Setup ().crashDialogue.activeSelf);
 	}
 }
