@@ -184,6 +184,11 @@ public class CarController : MonoBehaviour
 			touchDown=false;
 			if (platform == 0 || platform == 7) {
 				ray = hcamera.ScreenPointToRay (Input.mousePosition);
+				// Releasing the button anywhere clears both pedals.
+				if (Input.GetMouseButtonUp (0)) {
+					power = 0f; brake = 0f;
+					apply_brakes = false; apply_gas = false;
+				}
 				if (Physics.Raycast (ray, out hit)) {
 				
 					if (Input.GetMouseButton (0)) {
@@ -229,8 +234,6 @@ public class CarController : MonoBehaviour
 							isForwardGear=!isForwardGear;
 						}
 					}
-					// Releasing clears both pedals only when the cursor is still over a pad; a
-					// release elsewhere leaves gas applied.
 					if (Input.GetMouseButtonUp (0))
 					if (Physics.Raycast (ray, out hit)) { 
 						
@@ -393,6 +396,8 @@ public class CarController : MonoBehaviour
 				
 				GetCollider(0).brakeTorque = brake;
 				GetCollider(1).brakeTorque = brake; 
+				GetCollider(0).motorTorque = 0f;
+				GetCollider(1).motorTorque = 0f;
 				if(gameObject.tag!="backpart")
 				{
 					GetCollider(2).brakeTorque = brake;

@@ -53,6 +53,7 @@ public class GamePlay : MonoBehaviour
 		isLoadingSand = false ;
 		isFillingSand=false;
 		isUnLoadingSand=false;
+		isHeapingSand=false;
 		currentHealth=maxHealth;
 		sandFillingBar.fillAmount=0;
 		destinationCount=0;

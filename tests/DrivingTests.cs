@@ -48,9 +48,12 @@ public class DrivingTests
 	public void Touch_pads_take_several_fingers_and_hold_gas_while_the_engine_plays ()
 	{
 		CarController car = Drive (true);
+		car.isFourWheelDrive = true;
 		Play.Run ("wait 2", "press joystick", "press gas", "wait 1");
 		Assert.Same (car.joyReverse, car.joystick.GetComponent<SpriteRenderer> ().sprite);
-		Assert.Equal (600, Wheel (car, 2).motorTorque);
+		Assert.Equal ((600f, 600f), (Wheel (car, 0).motorTorque, Wheel (car, 2).motorTorque));
+		Play.Run ("wait 1", "press brake");
+		Assert.Equal ((0f, 2f), (Wheel (car, 0).motorTorque, Wheel (car, 0).brakeTorque));
 		Play.Run ("release", "press brake");
 		Assert.Equal ((0f, 2f), (Wheel (car, 2).motorTorque, Wheel (car, 0).brakeTorque));
 	}
