@@ -97,19 +97,19 @@ public class CarController : MonoBehaviour
 		flag=false;
 		// Each pad keeps its depth and height but is moved to a fixed screen-x offset from the
 		// right edge, so the layout follows screen width.
-		Vector3 ppppp=hcamera.WorldToScreenPoint(GasPad.transform.position);
-		ppppp.x=Screen.width-Utils.getX(70f);
-		Vector3 newPosition=hcamera.ScreenToWorldPoint(ppppp);
+		Vector3 padScreenPosition=hcamera.WorldToScreenPoint(GasPad.transform.position);
+		padScreenPosition.x=Screen.width-Utils.getX(70f);
+		Vector3 newPosition=hcamera.ScreenToWorldPoint(padScreenPosition);
 		GasPad.transform.position=newPosition;
 
-		ppppp=hcamera.WorldToScreenPoint(BreakPad.transform.position);
-		ppppp.x=Screen.width-Utils.getX(180f);
-		newPosition=hcamera.ScreenToWorldPoint(ppppp);
+		padScreenPosition=hcamera.WorldToScreenPoint(BreakPad.transform.position);
+		padScreenPosition.x=Screen.width-Utils.getX(180f);
+		newPosition=hcamera.ScreenToWorldPoint(padScreenPosition);
 		BreakPad.transform.position=newPosition;
 
-		ppppp=hcamera.WorldToScreenPoint(GearPad.transform.position);
-		ppppp.x=Screen.width-Utils.getX(70f);
-		newPosition=hcamera.ScreenToWorldPoint(ppppp);
+		padScreenPosition=hcamera.WorldToScreenPoint(GearPad.transform.position);
+		padScreenPosition.x=Screen.width-Utils.getX(70f);
+		newPosition=hcamera.ScreenToWorldPoint(padScreenPosition);
 		GearPad.transform.position=newPosition;
 
 		// The "steer" pref sets the divider; with the default 15 this gives 270/15 = 18. A stored
