@@ -1,9 +1,9 @@
 using UnityEngine;
 using UnityEngine.UI;
 /// <summary>
-/// Drives a WheelCollider vehicle from on-screen pads: mouse raycasts on platforms 0 and 7, touch
-/// raycasts otherwise. Objects tagged "backpart" only touch wheels 0 and 1, so a trailer needs just
-/// two colliders.
+/// Drives a WheelCollider vehicle from on-screen pads: mouse raycasts in the OS X and Windows
+/// editors, touch raycasts otherwise. Objects tagged "backpart" only touch wheels 0 and 1, so a
+/// trailer needs just two colliders.
 /// </summary>
 public class CarController : MonoBehaviour
 {
@@ -45,7 +45,7 @@ public class CarController : MonoBehaviour
 	private Vector2 lastMousePosition;
 	public float totalRotation = 0.0f;
 	private bool reachedMaxRotation = false;
-	private bool isMouseUp = true;             int platform;
+	private bool isMouseUp = true;             RuntimePlatform platform;
 	RaycastHit hitt;                   public int i;
 	RaycastHit hit;
 	RaycastHit hit2; 
@@ -91,7 +91,7 @@ public class CarController : MonoBehaviour
 		isjoystickup=true;
 		apply_gas=false;
 		apply_brakes=false;
-		platform =(int)Application.platform;
+		platform =Application.platform;
 		// GetComponent by string name, so renaming the class silently leaves this null.
 		carscript = (CarController)transform.GetComponent("CarController");
 		flag=false;
@@ -175,14 +175,14 @@ public class CarController : MonoBehaviour
 			if (touchCount == 0) {
 				// With no touches on these platforms the pedals are released, so a lifted finger
 				// whose Ended phase was missed cannot hold gas.
-				if (platform == 11 || platform == 8) {
+				if (platform == RuntimePlatform.Android || platform == RuntimePlatform.IPhonePlayer) {
 					power = 0f;brake = 0f;
 					apply_brakes = false; apply_gas = false;
 				}
 			}
 			
 			touchDown=false;
-			if (platform == 0 || platform == 7) {
+			if (platform == RuntimePlatform.OSXEditor || platform == RuntimePlatform.WindowsEditor) {
 				ray = hcamera.ScreenPointToRay (Input.mousePosition);
 				// Releasing the button anywhere clears both pedals.
 				if (Input.GetMouseButtonUp (0)) {
