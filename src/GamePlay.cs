@@ -140,16 +140,16 @@ public class GamePlay : MonoBehaviour
 			if(isHeapingSand) {
 			foreach(GameObject tweenR in TweenRotationObjects)
 				tweenR.GetComponent<TweenRotation>().enabled=true;
-			foreach(GameObject tweenR in TweenScaleObjects)	
-				tweenR.GetComponent<TweenScale>().enabled=true;
+			foreach(GameObject tweenS in TweenScaleObjects)	
+				tweenS.GetComponent<TweenScale>().enabled=true;
 				sandParticles.GetComponent<ParticleEmitter>().emit=true;
 				sandFillingBar.fillAmount=sandFillingBar.fillAmount+fillAmountRate*Time.deltaTime;
 			}
 			else if(!isHeapingSand) {
 				foreach(GameObject tweenR in TweenRotationObjects)
 					tweenR.GetComponent<TweenRotation>().enabled=false;
-				foreach(GameObject tweenR in TweenScaleObjects)	
-					tweenR.GetComponent<TweenScale>().enabled=false;
+				foreach(GameObject tweenS in TweenScaleObjects)	
+					tweenS.GetComponent<TweenScale>().enabled=false;
 				sandParticles.GetComponent<ParticleEmitter>().emit=false;
 			}
 		}
